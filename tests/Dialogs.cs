@@ -7,7 +7,7 @@ namespace Tests
 {
 	/// <summary>
 	/// Answers the dialogs that a call opens. Each handler gets the next new form that shows, in
-	/// order, and closes it; a form with no handler left is closed. Each form's caption and
+	/// order, and closes it; a form with no handler, or a null one, is closed. Each form's caption and
 	/// message come back in the order they showed.
 	/// </summary>
 	static class Dialogs
@@ -31,10 +31,15 @@ namespace Tests
 					return;
 				seen.Add(top);
 				said.Add(top.Text + ": " + Message(top));
-				if(next < handlers.Length)
-					handlers[next++](top);
-				else
-					top.Close();
+				Action<Form> handler = next < handlers.Length ? handlers[next++] : null;
+				// A handler may open a dialog of its own, so it runs after this tick.
+				top.BeginInvoke((MethodInvoker)delegate
+				{
+					if(handler != null)
+						handler(top);
+					else
+						top.Close();
+				});
 			};
 			timer.Start();
 			try

@@ -13,7 +13,13 @@ namespace SLibrary.com.ixnonex.www {
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(object[]))]
     public class LMSAUTHWS : System.Web.Services.Protocols.SoapHttpClientProtocol {
         public LMSAUTHWS() {
-            this.Url = "http://www.ixnonex.com/lms/lmswebservice/LMSAuthWS.asmx";
+            string urlSetting = System.Configuration.ConfigurationSettings.AppSettings["SLibrary.com.ixnonex.www.LMSAUTHWS"];
+            if ((urlSetting != null)) {
+                this.Url = urlSetting;
+            }
+            else {
+                this.Url = "http://www.ixnonex.com/lms/lmswebservice/LMSAuthWS.asmx";
+            }
         }
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.ixnonex.com/LMS/LMSWebService/AuthenticateUserLicense", RequestNamespace="http://www.ixnonex.com/LMS/LMSWebService/", ResponseNamespace="http://www.ixnonex.com/LMS/LMSWebService/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
