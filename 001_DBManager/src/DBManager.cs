@@ -445,6 +445,7 @@ namespace DBManager
 		public void InserttExcelQueryResults(string Query)
 		{
 			OleDbDataAdapter myAdapter = new OleDbDataAdapter(Query, CurrentConnectionString);
+			myAdapter.Fill(new DataSet());
 		}
 		
 		public void InsertQueryResults(string Query)
