@@ -24,7 +24,7 @@ namespace SQLDMO
 	{
 		public NameList ListAvailableSQLServers()
 		{
-			ArrayList names = new ArrayList();
+			NameList names = new NameList();
 			using(UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
 			{
 				udp.Client.ReceiveTimeout = 500;
@@ -37,38 +37,52 @@ namespace SQLDMO
 						byte[] answer = udp.Receive(ref from);
 						string[] fields = Encoding.ASCII.GetString(answer, 3, answer.Length - 3).Split(';');
 						for(int i = 0; i + 1 < fields.Length; i += 2)
-							if(fields[i] == "ServerName" && !names.Contains(fields[i + 1]))
-								names.Add(fields[i + 1]);
+							if(fields[i] == "ServerName" && !names.items.Contains(fields[i + 1]))
+								names.items.Add(fields[i + 1]);
 					}
 				}
 				catch(SocketException)
 				{
 				}
 			}
-			return new NameList(names);
+			return names;
 		}
 	}
 
-	public class NameList
+	/// <summary>
+	/// What the collections share: a count and 1-based items.
+	/// </summary>
+	public class Collection : IEnumerable
 	{
-		private ArrayList names;
+		internal ArrayList items = new ArrayList();
 
-		internal NameList(ArrayList names)
+		internal object this[object index]
 		{
-			this.names = names;
+			get
+			{
+				return items[(int)index - 1];
+			}
 		}
 
 		public int Count
 		{
 			get
 			{
-				return names.Count;
+				return items.Count;
 			}
 		}
 
+		public IEnumerator GetEnumerator()
+		{
+			return items.GetEnumerator();
+		}
+	}
+
+	public class NameList : Collection
+	{
 		public string Item(object index)
 		{
-			return (string)names[(int)index - 1];
+			return (string)this[index];
 		}
 	}
 
@@ -115,7 +129,7 @@ namespace SQLDMO
 			catalogue.Password = (string)Password;
 			databases = new Databases();
 			foreach(object[] row in catalogue.Read(null, "SELECT datname FROM pg_catalog.pg_database ORDER BY datname"))
-				databases.Add(new Database(catalogue, (string)row[0]));
+				databases.items.Add(new Database(catalogue, (string)row[0]));
 		}
 
 		public Databases Databases
@@ -132,31 +146,11 @@ namespace SQLDMO
 		}
 	}
 
-	public class Databases : IEnumerable
+	public class Databases : Collection
 	{
-		private ArrayList items = new ArrayList();
-
-		internal void Add(Database database)
-		{
-			items.Add(database);
-		}
-
-		public int Count
-		{
-			get
-			{
-				return items.Count;
-			}
-		}
-
 		public _Database Item(object Index, object Owner)
 		{
-			return (_Database)items[(int)Index - 1];
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return items.GetEnumerator();
+			return (_Database)this[Index];
 		}
 	}
 
@@ -194,33 +188,18 @@ namespace SQLDMO
 				{
 					tables = new Tables();
 					foreach(object[] row in catalogue.Read(name, "SELECT schemaname, tablename FROM pg_catalog.pg_tables ORDER BY schemaname, tablename"))
-						tables.Add(new Table(catalogue, name, (string)row[0], (string)row[1]));
+						tables.items.Add(new Table(catalogue, name, (string)row[0], (string)row[1]));
 				}
 				return tables;
 			}
 		}
 	}
 
-	public class Tables
+	public class Tables : Collection
 	{
-		private ArrayList items = new ArrayList();
-
-		internal void Add(Table table)
-		{
-			items.Add(table);
-		}
-
-		public int Count
-		{
-			get
-			{
-				return items.Count;
-			}
-		}
-
 		public Table Item(object Index, object Owner)
 		{
-			return (Table)items[(int)Index - 1];
+			return (Table)this[Index];
 		}
 	}
 
@@ -263,33 +242,18 @@ namespace SQLDMO
 					columns = new Columns();
 					foreach(object[] row in catalogue.Read(database, "SELECT table_schema, table_name, column_name FROM information_schema.columns ORDER BY ordinal_position"))
 						if((string)row[0] == schema && (string)row[1] == name)
-							columns.Add(new Column((string)row[2]));
+							columns.items.Add(new Column((string)row[2]));
 				}
 				return columns;
 			}
 		}
 	}
 
-	public class Columns
+	public class Columns : Collection
 	{
-		private ArrayList items = new ArrayList();
-
-		internal void Add(Column column)
-		{
-			items.Add(column);
-		}
-
-		public int Count
-		{
-			get
-			{
-				return items.Count;
-			}
-		}
-
 		public Column Item(object Index)
 		{
-			return (Column)items[(int)Index - 1];
+			return (Column)this[Index];
 		}
 	}
 
