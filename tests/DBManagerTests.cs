@@ -32,6 +32,17 @@ namespace Tests
 			return "Data Source=" + Server + ";Initial Catalog=" + Login + ";User Id=" + Login + ";Password=" + password;
 		}
 
+		// The pool hands a connection that was given back to the next query, so a query that gives
+		// its connection back leaves the next one on the same server session.
+		int Session()
+		{
+			SqlDataReader rows = manager.GetSQLQueryResults("SELECT pg_backend_pid()");
+			rows.Read();
+			int session = rows.GetInt32(0);
+			rows.Close();
+			return session;
+		}
+
 		[Fact]
 		public void OpenTakesASqlLoginButNotIntegratedSignIn()
 		{
@@ -49,6 +60,10 @@ namespace Tests
 			manager.ConnectionString = Connection("wrong");
 			Assert.Equal(-1, manager.Open(ConnectionStringType.SQL, "", "", ""));
 			Assert.Contains("Login failed", manager.ErrorString);
+			manager.SQLPassword = "wrong";
+			Assert.Throws<SqlException>(delegate { manager.GetSQLQueryResults("SELECT 1"); });
+			Assert.Equal(-1, manager.Open(ConnectionStringType.MYSQL, "", "", ""));
+			Assert.Equal("No connection string for MYSQL", manager.ErrorString);
 		}
 
 		[Fact]
@@ -68,8 +83,7 @@ namespace Tests
 		[Fact]
 		public void TablesLeaveOutSystemTablesAndFieldsComeInOrder()
 		{
-			string[] tables = Array.FindAll(manager.GetDbTables(), delegate(string table) { return table != null; });
-			Assert.Equal(new string[] { "people" }, tables);
+			Assert.Equal(new string[] { "people" }, manager.GetDbTables());
 			Assert.Equal(new string[] { "id", "name", "score", "active" }, manager.GetTableFields("people"));
 			Assert.Null(manager.GetTableFields("nosuch"));
 		}
@@ -81,6 +95,9 @@ namespace Tests
 			Assert.True(rows.Read());
 			Assert.Equal("Ann", rows.GetString(0));
 			rows.Close();
+			Assert.Equal(Session(), Session());
+			manager.ConnectionString = Connection(Login);
+			manager.Open(ConnectionStringType.SQL, "", "", "");
 			manager.InsertSQLQueryResults("INSERT INTO people VALUES (3, 'Cy', 1.0, true)");
 			rows = manager.GetSQLQueryResults("SELECT count(*) FROM people");
 			rows.Read();
@@ -96,6 +113,9 @@ namespace Tests
 			Assert.Equal("System.String", types["name"]);
 			Assert.Equal("System.Double", types["score"]);
 			Assert.Equal("System.Boolean", types["active"]);
+			int session = Session();
+			manager.GetFieldTypes(new string[] { "id" }, "people");
+			Assert.Equal(session, Session());
 			Assert.Throws<SqlException>(delegate { manager.GetFieldTypes(new string[] { "id" }, "nosuch"); });
 		}
 
@@ -107,6 +127,9 @@ namespace Tests
 			manager.InsertSQLQueryResults("DELETE FROM people WHERE id = 2");
 			manager.Close();
 			Assert.Throws<InvalidOperationException>(delegate { manager.InsertSQLQueryResults("DELETE FROM people"); });
+			manager.GetDbTables();
+			Assert.Equal(0, manager.Open(ConnectionStringType.SQL, "", "", ""));
+			manager.Close();
 		}
 	}
 }

@@ -55,6 +55,7 @@ namespace DBManager
 		private Hashtable ConnectionStrings;
 		private ConnectionStringType DbType;
 		private string CurrentConnectionString;
+		private string GivenConnectionString = "Nothing";
 
 		SQLDMO.Application SqlApp = new SQLDMO.Application();
 
@@ -76,6 +77,7 @@ namespace DBManager
 		{
 			set{
 				CurrentConnectionString = value;
+				GivenConnectionString = value;
 			}
 			get{
 				return CurrentConnectionString;
@@ -137,19 +139,25 @@ namespace DBManager
 
 			DbType = DbTypeString;
 
+			if(ConnectionStrings[DbType] == null)
+			{
+				ErrorString = "No connection string for " + DbType;
+				return -1;
+			}
+
 			OutString = ConnectionStrings[DbType].ToString();
 
 			if(DbType == ConnectionStringType.SQL)
 			{
 				SqlConn = new SqlConnection();
 
-				if(CurrentConnectionString == "Nothing"){
+				if(GivenConnectionString == "Nothing"){
 					OutString = OutString.Replace("<DbPath>", SQLDatabase);
 					OutString = OutString.Replace("<DbServer>", SQLServer);
 					OutString = OutString.Replace("<DbLogin>", SQLLogin);
 					OutString = OutString.Replace("<DbPassword>", SQLPassword);
 				}else{
-					OutString = CurrentConnectionString;
+					OutString = GivenConnectionString;
 				}
 
 				SqlConn.ConnectionString = OutString;
@@ -169,12 +177,12 @@ namespace DBManager
 				try{
 					Conn = new OleDbConnection();
 
-					if(CurrentConnectionString == "Nothing"){
+					if(GivenConnectionString == "Nothing"){
 						OutString = OutString.Replace("<DbPath>", DbPath);
 						OutString = OutString.Replace("<DbLogin>", username);
 						OutString = OutString.Replace("<DbPassword>", password);
 					}else{
-						OutString = CurrentConnectionString;
+						OutString = GivenConnectionString;
 					}
 
 					Conn.ConnectionString = OutString;
@@ -220,18 +228,20 @@ namespace DBManager
 						{
 							_Database dbName = dbObject.Databases.Item(i, "dbo");
 						
-							tables = new string[dbName.Tables.Count];
+							ArrayList names = new ArrayList();
 					
 							for(int j=0; j<dbName.Tables.Count; j++)
 							{
 								if(dbName.Tables.Item(j+1, "dbo").TypeOf == SQLDMO.SQLDMO_OBJECT_TYPE.SQLDMOObj_SystemTable)
 									continue;
 
-								tables[j] = dbName.Tables.Item(j+1, "dbo").Name;
+								names.Add(dbName.Tables.Item(j+1, "dbo").Name);
 							}
+							tables = (string[])names.ToArray(typeof(string));
 							break;
 						}
 					}
+					dbObject.Close();
 				}catch(Exception ex)
 				{
 					ErrorString = ex.Message;
@@ -344,11 +354,13 @@ namespace DBManager
 										fieldNames[k-1] = dbName.Tables.Item(j, "dbo").Columns.Item(k).Name;
 									}
 
+									dbObject.Close();
 									return fieldNames;
 								}
 							}
 						}
 					}
+					dbObject.Close();
 				}catch(Exception ex)
 				{
 					ErrorString = ex.Message;
@@ -378,14 +390,15 @@ namespace DBManager
 		{
 			string ConnString = ConnectionStrings[ConnectionStringType.SQL].ToString();
 			SqlConnection SqlConnection = new SqlConnection();
+			SqlCommand SqlCommand = null;
 				
-			if(CurrentConnectionString == "Nothing"){
+			if(GivenConnectionString == "Nothing"){
 				ConnString = ConnString.Replace("<DbPath>", SQLDatabase);
 				ConnString = ConnString.Replace("<DbServer>", SQLServer);
 				ConnString = ConnString.Replace("<DbLogin>", SQLLogin);
 				ConnString = ConnString.Replace("<DbPassword>", SQLPassword);
 			}else{
-				ConnString = CurrentConnectionString;
+				ConnString = GivenConnectionString;
 			}
 			SqlConnection.ConnectionString = ConnString;
 			CurrentConnectionString = ConnString;
@@ -414,14 +427,22 @@ namespace DBManager
 					}
 				}
 
-				SqlCmd = new SqlCommand();
-				SqlCmd.Connection = SqlConnection;
-				SqlCmd.CommandText = Query;
+				SqlCommand = new SqlCommand();
+				SqlCommand.Connection = SqlConnection;
+				SqlCommand.CommandText = Query;
 
-			}catch(Exception){
+			}catch(Exception ex){
+				throw ex;
 			}
 
-			SqlDataReader dr1 = SqlCmd.ExecuteReader();
+			// The reader closes its own connection when the caller closes it.
+			SqlDataReader dr1;
+			try{
+				dr1 = SqlCommand.ExecuteReader(CommandBehavior.CloseConnection);
+			}catch(Exception ex){
+				SqlConnection.Close();
+				throw ex;
+			}
 
 			return dr1;
 		}
@@ -454,7 +475,8 @@ namespace DBManager
 				Cmd.CommandText = Query;
 
 				Cmd.ExecuteNonQuery();
-			}catch(Exception){
+			}catch(Exception ex){
+				throw ex;
 			}
 		}
 
@@ -491,6 +513,7 @@ namespace DBManager
 			
 				for(i=0; i < dr1.FieldCount; i++)
 					fldTypes.Add( dr1.GetName(i), dr1.GetFieldType(i).ToString() );
+				dr1.Close();
 			}else{
 				query2 = "SELECT ";
 				foreach(string f in Fields)
@@ -501,6 +524,7 @@ namespace DBManager
 				dr2 = GetQueryResults(query2);
 				for(j=0; j < dr2.FieldCount; j++)
 					fldTypes.Add( dr2.GetName(j), dr2.GetFieldType(j).ToString() );
+				dr2.Close();
 			}
 
 			return fldTypes;
