@@ -54,13 +54,13 @@ namespace Tests
 		public void ImportWritesEveryContactAndCountsDistinctDomains()
 		{
 			string last = "";
-			Export("ann@a.org,Ann,Lee\nbob@b.com,Bob,Ray\ncy@a.org,Cy,Doe\n", 0, ref last);
+			Export("ann@a.org,Ann,Lee\nbob@b.com,Bob,Ray\n,Dan,Poe\ncy@a.org,Cy,Doe\n", 0, ref last);
 			long total = 0, mailNo = 5;
 			int domains = 0;
 			last = "";
-			Assert.Equal(3, Import(ref total, ref mailNo, ref last, ref domains).Length);
-			Assert.Equal(3, total);
-			Assert.Equal(8, mailNo);
+			Assert.Equal(4, Import(ref total, ref mailNo, ref last, ref domains).Length);
+			Assert.Equal(4, total);
+			Assert.Equal(9, mailNo);
 			Assert.Equal("cy@a.org", last);
 			Assert.Equal(2, domains);
 		}

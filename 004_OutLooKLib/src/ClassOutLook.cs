@@ -39,7 +39,7 @@ namespace OutLooKLib
                 totalMail = InboxItems.Count;
                 long k = 0;
 
-                for (long i = k; i <= InboxItems.Count; i++)
+                for (long i = k; i < InboxItems.Count; i++)
                 {
                     string FirstName = ObjectItem.FirstName;
                     string LastName = ObjectItem.LastName;
@@ -48,7 +48,8 @@ namespace OutLooKLib
                     EmailAddress = mail;
                     MailNo = MailNo + 1;
 
-                    if (arraylst.Contains(mail.Substring(mail.LastIndexOf("@") + 1)))
+                    // A contact without an address adds no domain.
+                    if (mail == null || arraylst.Contains(mail.Substring(mail.LastIndexOf("@") + 1)))
                     {
                         //Nothing
                     }
@@ -67,7 +68,7 @@ namespace OutLooKLib
                     catch (Exception ex)
                     {
                         string x = ex.Message;
-                        break;
+                        throw;
                     }
                 } // FOR
 
@@ -79,7 +80,7 @@ namespace OutLooKLib
             catch (Exception ex)
             {
                 sw.Close();
-                return;
+                throw;
             }
 
             finally
@@ -120,10 +121,10 @@ namespace OutLooKLib
                     ObjectItem = (Outlook.ContactItem)InboxItems.Add(System.Reflection.Missing.Value);
 
                     line = sr.ReadLine();
-                    // Split on every comma: a name holding a comma shifts the fields, and a line
-                    // with fewer than three fields throws, which ends the import with earlier
-                    // contacts already saved.
-                    newarray = line.Split(',');
+                    // Split on the first two commas only, so a last name holding a comma stays
+                    // whole. A line with fewer than three fields throws, which ends the import
+                    // with earlier contacts already saved.
+                    newarray = line.Split(new char[] { ',' }, 3);
 
                     ObjectItem.Email1Address = newarray[0];
                     ObjectItem.FirstName = newarray[1];

@@ -2,7 +2,8 @@
 // its interop assembly can't be had here; this plain stand-in holds only the members that
 // ClassOutLook calls. Sign-in is not rebuilt: any profile and password are taken. The contacts
 // of each profile are kept in a plain file under the user's application-data folder, one
-// tab-separated contact a line, so that what one run saves a later run reads.
+// tab-separated contact a line, so that what one run saves a later run reads; an empty field
+// comes back null.
 namespace Outlook
 {
 	using System;
@@ -78,6 +79,10 @@ namespace Outlook
 			foreach(string line in File.ReadAllLines(store))
 			{
 				string[] fields = line.Split('\t');
+				// Outlook hands an empty text property back as null.
+				for(int i = 0; i < fields.Length; i++)
+					if(fields[i] == "")
+						fields[i] = null;
 				ContactItem contact = new ContactItem(this);
 				contact.Email1Address = fields[0];
 				contact.FirstName = fields[1];
