@@ -87,11 +87,11 @@ namespace Tests
 		}
 
 		[Fact]
-		public void SetTextDropsNonDigitsAndKeepsWhatFewerPartsSet()
+		public void SetTextDropsNonDigitsAndBlanksMissingParts()
 		{
 			ip.IPText = "1.2.3.4";
 			ip.IPText = "a9b.8";
-			Assert.Equal("9.8.3.4", ip.IPText);
+			Assert.Equal("9.8..", ip.IPText);
 		}
 	}
 }

@@ -22,6 +22,8 @@ namespace IPControl
 		/// Required designer variable.
 		/// </summary>
 		private System.ComponentModel.Container components = null;
+		// Set while IPText fills the fields, so that filling them moves no focus.
+		private bool settingText = false;
 
 		public IPControl()
 		{
@@ -218,9 +220,10 @@ namespace IPControl
 				for(int i=0; i<txt1.Text.Length; i++)
 					if(!Char.IsDigit(txt1.Text,i))
 						txt1.Text=txt1.Text.Remove(i,1);
-				// MaxLength is 3, so only a full field can exceed 255. For example "300" shows the
-				// warning and becomes "255".
-				if(txt1.Text.Length==3)
+				// MaxLength keeps typed input to 3 digits, but IPText can set more, so any field of
+				// 3 or more digits is checked. For example "300" shows the warning and becomes "255".
+				// Focus moves on only when the digits were typed, not set through IPText.
+				if(txt1.Text.Length>=3)
 				{
 					if(Int32.Parse(txt1.Text) > 255)
 					{
@@ -234,7 +237,7 @@ namespace IPControl
 						ErrorMessage(txt1.Text);
 						txt1.Text = "0";
 					}
-					else
+					else if(!settingText)
 						txt2.Focus();
 				}
 
@@ -253,7 +256,7 @@ namespace IPControl
 				for(int i=0; i<txt2.Text.Length; i++)
 					if(!Char.IsDigit(txt2.Text,i))
 						txt2.Text=txt2.Text.Remove(i,1);
-				if(txt2.Text.Length==3)
+				if(txt2.Text.Length>=3)
 				{
 					if(Int32.Parse(txt2.Text) > 255)
 					{
@@ -265,7 +268,7 @@ namespace IPControl
 						ErrorMessage(txt2.Text);
 						txt2.Text = "0";
 					}
-					else
+					else if(!settingText)
 						txt3.Focus();
 				}
 
@@ -283,7 +286,7 @@ namespace IPControl
 				for(int i=0; i<txt3.Text.Length; i++)
 					if(!Char.IsDigit(txt3.Text,i))
 						txt3.Text=txt3.Text.Remove(i,1);
-				if(txt3.Text.Length==3)
+				if(txt3.Text.Length>=3)
 				{
 					if(Int32.Parse(txt3.Text) > 255)
 					{
@@ -295,7 +298,7 @@ namespace IPControl
 						ErrorMessage(txt3.Text);
 						txt3.Text = "0";
 					}
-					else
+					else if(!settingText)
 						txt4.Focus();
 				}
 
@@ -314,7 +317,7 @@ namespace IPControl
 					if(!Char.IsDigit(txt4.Text,i))
 						txt4.Text=txt4.Text.Remove(i,1);
 				// The last field has no next field, so it never moves focus.
-				if(txt4.Text.Length==3)
+				if(txt4.Text.Length>=3)
 				{
 					if(Int32.Parse(txt4.Text) > 255)
 					{
@@ -366,11 +369,11 @@ namespace IPControl
 		{
 			try
 			{
+				settingText = true;
 				string[] IPAddr = new string[4];
-				// Fewer than four parts throws when indexing, which the empty catch swallows. The
-				// fields set before that keep their new values, e.g. "10.1" sets only txt1 and
-				// txt2. Parts past the fourth are ignored.
-				IPAddr = Text.Split(new Char[] {'.'});
+				// Padding with three dots gives at least four parts, so missing parts leave their
+				// fields blank, e.g. "10.1" gives "10.1..". Parts past the fourth are ignored.
+				IPAddr = (Text + "...").Split(new Char[] {'.'});
 				// Each assignment runs that field's TextChanged handler, so set values are
 				// stripped of non-digits and capped at 255 too.
 				txt1.Text = IPAddr[0];
@@ -382,6 +385,7 @@ namespace IPControl
 			{
 
 			}
+			settingText = false;
 		}
 
 	}
