@@ -75,6 +75,11 @@ namespace Tests
 			markup.Text = "";
 			Tab(0);
 			Assert.Equal("<p>edited</p>", edit.HTML);
+			Tab(1);
+			Tab(0);
+			edit.InsertAsHtml("<b>x</b>");
+			Tab(2);
+			Assert.Equal("<p>edited</p><b>x</b>", edit.HTML);
 		}
 
 		[Fact]
@@ -118,6 +123,7 @@ namespace Tests
 			markup.Text = "<p>typed</p>";
 			edit.SaveAsHtml(file);
 			Assert.Equal("<p>typed</p>", File.ReadAllText(file));
+			Assert.ThrowsAny<IOException>(delegate { edit.SaveAsHtmlNoprompt(Path.Combine(file, "x.html")); });
 		}
 
 		[Fact]
@@ -142,11 +148,29 @@ namespace Tests
 			Dialogs.Answer(delegate { Press(4); Press(5); }, PickRed, PickRed);
 			Assert.Equal(Color.Red, Dialogs.Find(edit, "Fontlabel").BackColor);
 			Assert.Equal(Color.Red, Dialogs.Find(edit, "Backlabel").BackColor);
+			// A custom colour goes to the editor as an HTML colour.
+			object sent = null;
+			editor.DisplayChanged += delegate { sent = typeof(HEdit).GetField("ExecCommandObject", Hidden).GetValue(edit); };
+			Dialogs.Answer(delegate { Press(4); }, PickOrange);
+			Assert.Equal("#FF8000", sent);
+			sent = null;
+			Dialogs.Answer(delegate { edit.SelectionFontBackColor(); }, PickOrange);
+			Assert.Equal("#FF8000", sent);
 		}
 
 		static void PickRed(Form dialog)
 		{
-			((ColorDialog)dialog.GetType().GetField("owner", Hidden).GetValue(dialog)).Color = Color.Red;
+			Pick(dialog, Color.Red);
+		}
+
+		static void PickOrange(Form dialog)
+		{
+			Pick(dialog, Color.FromArgb(255, 128, 0));
+		}
+
+		static void Pick(Form dialog, Color color)
+		{
+			((ColorDialog)dialog.GetType().GetField("owner", Hidden).GetValue(dialog)).Color = color;
 			foreach(Control c in dialog.Controls)
 				if(c.Text == "OK")
 					((Button)c).PerformClick();
@@ -190,6 +214,7 @@ namespace Tests
 			markup.Select(0, 1);
 			items[0].PerformClick();
 			Assert.Equal("ef", markup.Text);
+			Assert.Equal(0, markup.SelectionStart);
 			Assert.Equal("a", Clipboard.GetText());
 			markup.Select(0, 2);
 			items[1].PerformClick();

@@ -155,8 +155,7 @@ namespace DhtmlCtrl
 				o1 = (object)strFilePath;
 				object o2 = new object();
 				// The second SaveDocument argument is true here, so the save prompts the user.
-				// SaveAsHtmlNoprompt passes false. Any failure is swallowed, and nothing reports
-				// it to the caller.
+				// SaveAsHtmlNoprompt passes false. A failure is passed on to the caller.
 				o2 = (object)(true);
 				// When the HTML page is active, unsaved markup typed in rtEditor is copied into
 				// the editor first, so the saved file includes it.
@@ -166,6 +165,7 @@ namespace DhtmlCtrl
 			}
 			catch
 			{
+				throw;
 			}
 		}
 
@@ -185,6 +185,7 @@ namespace DhtmlCtrl
 			}
 			catch
 			{
+				throw;
 			}
 		}
 
@@ -221,7 +222,7 @@ namespace DhtmlCtrl
 				object o2 = new object();
 				o2 = (object)(false);
 				// If loading through the editor control throws, the file is read as plain text and
-				// put into both editors. The StreamReader is not closed here.
+				// put into both editors.
 				axEditor.LoadDocument(ref o1,ref o2);
 
 				if (tabMain.SelectedIndex == 1)
@@ -234,6 +235,7 @@ namespace DhtmlCtrl
 				//Using simple textfile
 				StreamReader objReader = new StreamReader(strFilePath);
 				string strResult = objReader.ReadToEnd() ;
+				objReader.Close();
 					this.rtEditor.Text = strResult;
 					axEditor.DocumentHTML = strResult;
 				}
@@ -772,7 +774,7 @@ namespace DhtmlCtrl
             this.cboFontName.Items.AddRange(new object[] {
 															 "Arial",
 															 "Times New Roman",
-															 "Thoma",
+															 "Tahoma",
 															 "Courier"});
             this.cboFontName.Location = new System.Drawing.Point(0, 37);
             this.cboFontName.Name = "cboFontName";
@@ -929,6 +931,7 @@ namespace DhtmlCtrl
 						if(this.rtEditor.Text != "" && this.rtEditor.Text != null)
 							axEditor.DocumentHTML = this.rtEditor.Text; 
 						Page = 0;
+						lastIndex = 0;
 						axEditor.Focus();
 						break;
 					}
@@ -946,8 +949,8 @@ namespace DhtmlCtrl
 
 						}
 
-						// lastIndex records only a visit to HTML (1) or Preview (2). Coming from
-						// HTML, the typed markup is pushed into the editor. Otherwise the editor's
+						// lastIndex records the page last visited. Coming from HTML, the typed
+						// markup is pushed into the editor. Otherwise the editor's
 						// document is copied into rtEditor, so that a later switch to Text keeps
 						// it.
 						if(lastIndex==1) //相应于处于html页
@@ -1131,9 +1134,9 @@ namespace DhtmlCtrl
 				if (result == System.Windows.Forms.DialogResult.OK)				
 				{
 					this.Fontlabel.BackColor  = colorDialog.Color;
-					// The editor takes the color as a string. Color.Name gives a known color's
-					// name, such as "Red", or a hex ARGB string for a custom color.
-					ExecCommandObject = colorDialog.Color.Name;
+					// The editor takes the color as an HTML color: a known color's name, such as
+					// "Red", or "#RRGGBB" for a custom color.
+					ExecCommandObject = ColorTranslator.ToHtml(colorDialog.Color);
 					axEditor.ExecCommand(DHTMLEDLib.DHTMLEDITCMDID.DECMD_SETFORECOLOR  ,DHTMLEDLib.OLECMDEXECOPT.OLECMDEXECOPT_DONTPROMPTUSER ,ref ExecCommandObject );
 				}
 			}
@@ -1151,7 +1154,7 @@ namespace DhtmlCtrl
 				if (result == System.Windows.Forms.DialogResult.OK)
 				{
 					this.Backlabel.BackColor  = colorDialog.Color;
-					ExecCommandObject = colorDialog.Color.Name;
+					ExecCommandObject = ColorTranslator.ToHtml(colorDialog.Color);
 					axEditor.ExecCommand(DHTMLEDLib.DHTMLEDITCMDID.DECMD_SETBACKCOLOR   ,DHTMLEDLib.OLECMDEXECOPT.OLECMDEXECOPT_DONTPROMPTUSER ,ref ExecCommandObject );
 				}
 			}
@@ -1401,7 +1404,7 @@ namespace DhtmlCtrl
 						if (result == System.Windows.Forms.DialogResult.OK)
 						{
 							this.Fontlabel.BackColor  = colorDialog.Color;
-							ExecCommandObject = colorDialog.Color.Name;
+							ExecCommandObject = ColorTranslator.ToHtml(colorDialog.Color);
 							axEditor.ExecCommand(DHTMLEDLib.DHTMLEDITCMDID.DECMD_SETFORECOLOR,DHTMLEDLib.OLECMDEXECOPT.OLECMDEXECOPT_DONTPROMPTUSER ,ref ExecCommandObject );
 						}
 					}
@@ -1419,7 +1422,7 @@ namespace DhtmlCtrl
 						if (result == System.Windows.Forms.DialogResult.OK)
 						{
 							this.Backlabel.BackColor  = colorDialog.Color;
-							ExecCommandObject = colorDialog.Color.Name;
+							ExecCommandObject = ColorTranslator.ToHtml(colorDialog.Color);
 							axEditor.ExecCommand(DHTMLEDLib.DHTMLEDITCMDID.DECMD_SETBACKCOLOR  ,DHTMLEDLib.OLECMDEXECOPT.OLECMDEXECOPT_DONTPROMPTUSER ,ref ExecCommandObject );
 						}
 					}
@@ -1826,9 +1829,9 @@ namespace DhtmlCtrl
 		
 						
 			int iSel;
-			// A shorter or equal length with no selection is taken as a deletion, so the caret is
-			// restored from reach, which PerformDeleteHTML sets before it edits. Otherwise the
-			// change is taken as an insertion, and the live caret position is used.
+			// A shorter or equal length with no selection is taken as a deletion, otherwise as an
+			// insertion; both color from the live caret position. PerformDeleteHTML puts its caret
+			// back from reach after its edit.
 			if( rtEditor.Text.Length<=TextLength && rtEditor.SelectionLength ==0) //Backspace also Cut
 			{
 				// TextLength has to be updated before the early return. If it were not, the next
@@ -1841,7 +1844,7 @@ namespace DhtmlCtrl
 					isBackSpace=false;
 					return;	
 				}
-				iSel = reach; 
+				iSel = rtEditor.SelectionStart; 
 			}
 			else
 			{
@@ -1907,10 +1910,10 @@ namespace DhtmlCtrl
 
 					try
 					{
-						// With no '<' left before end, the text from the last '>' up to the next
-						// '<' in the whole document is colored black. Find returns -1 when there
-						// is none, which gives a negative length, and the catch swallows that.
-						rtEditor.Select(pos2,rtEditor.Find("<" , start ,iLen ,RichTextBoxFinds.None)-pos2); //Select HTML text between
+						// With no '<' left before end, the text after the last '>' up to the next
+						// '<' in the whole document, or to its end, is colored black.
+						pos1 = rtEditor.Find("<" , pos2 + 1 ,iLen ,RichTextBoxFinds.None);
+						rtEditor.Select(pos2 + 1,(pos1 == -1 ? iLen : pos1) - pos2 - 1); //Select HTML text between
 						rtEditor.SelectionColor = Color.Black;//Show Content color
 					}
 					catch{;} 
