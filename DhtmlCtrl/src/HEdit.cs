@@ -151,17 +151,15 @@ namespace DhtmlCtrl
 		{
             try
             {
-				object o1 = new object();
-				o1 = (object)strFilePath;
-				object o2 = new object();
+				object pathIn = strFilePath;
 				// The second SaveDocument argument is true here, so the save prompts the user.
 				// SaveAsHtmlNoprompt passes false. A failure is passed on to the caller.
-				o2 = (object)(true);
+				object promptUser = true;
 				// When the HTML page is active, unsaved markup typed in rtEditor is copied into
 				// the editor first, so the saved file includes it.
 				if(tabMain.SelectedIndex == 1)
 					axEditor.DocumentHTML  = this.rtEditor.Text;
-				axEditor.SaveDocument(ref o1,ref o2);
+				axEditor.SaveDocument(ref pathIn,ref promptUser);
 			}
 			catch
 			{
@@ -175,13 +173,11 @@ namespace DhtmlCtrl
 			try
 			{
 
-				object o1 = new object();
-				o1 = (object)strFilePath;
-				object o2 = new object();
-				o2 = (object)(false);
+				object pathIn = strFilePath;
+				object promptUser = false;
 				if(tabMain.SelectedIndex == 1)
 					axEditor.DocumentHTML  = this.rtEditor.Text;
-				axEditor.SaveDocument(ref o1,ref o2);
+				axEditor.SaveDocument(ref pathIn,ref promptUser);
 			}
 			catch
 			{
@@ -196,13 +192,11 @@ namespace DhtmlCtrl
 		{
 			try
 			{
-				object o1 = new object();
-				o1 = (object)strFilePath;
-				object o2 = new object();
-				o2 = (object)(true);
+				object pathIn = strFilePath;
+				object promptUser = true;
 				// Loads with a prompt. When the HTML page is active, rtEditor is refreshed so it
 				// shows the loaded markup.
-				axEditor.LoadDocument(ref o1,ref o2);
+				axEditor.LoadDocument(ref pathIn,ref promptUser);
 				if (tabMain.SelectedIndex == 1)
 					this.rtEditor.Text= axEditor.DocumentHTML;
 			}
@@ -217,13 +211,11 @@ namespace DhtmlCtrl
 		{
             try
             {
-				object o1 = new object();
-				o1 = (object)strFilePath;
-				object o2 = new object();
-				o2 = (object)(false);
+				object pathIn = strFilePath;
+				object promptUser = false;
 				// If loading through the editor control throws, the file is read as plain text and
 				// put into both editors.
-				axEditor.LoadDocument(ref o1,ref o2);
+				axEditor.LoadDocument(ref pathIn,ref promptUser);
 
 				if (tabMain.SelectedIndex == 1)
 					this.rtEditor.Text= axEditor.DocumentHTML;
@@ -681,7 +673,7 @@ namespace DhtmlCtrl
             // 
             this.mnuCell.Index = 5;
             this.mnuCell.Text = "&Cell";
-            this.mnuCell.Click += new System.EventHandler(this.nnuRow_Click);
+            this.mnuCell.Click += new System.EventHandler(this.mnuCell_Click);
             // 
             // menuItem21
             // 
@@ -1624,7 +1616,7 @@ namespace DhtmlCtrl
 		private object[] GetMenuStrings()
 		{
 			// Builds one entry per cxtMenu item. Separators are included as "-".
-			object[] pbstrMenuItem = new object[(uint)cxtMenu.MenuItems.Count];
+			object[] pbstrMenuItem = new object[cxtMenu.MenuItems.Count];
 				
 			for(int m = 0; m < cxtMenu.MenuItems.Count; m++)
 			{
@@ -1635,7 +1627,7 @@ namespace DhtmlCtrl
 	
 		private string[] GetMenuStates()
 		{
-			string[] pdwMenuState = new string[(uint)cxtMenu.MenuItems.Count];
+			string[] pdwMenuState = new string[cxtMenu.MenuItems.Count];
 			for(int m = 0; m < cxtMenu.MenuItems.Count; m++)
 			{
 				// Every item gets the state string "0".
@@ -1740,7 +1732,7 @@ namespace DhtmlCtrl
 		/// <summary>
 		/// Handler for the Cell menu item, which inserts a cell.
 		/// </summary>
-		private void nnuRow_Click(object sender, System.EventArgs e)
+		private void mnuCell_Click(object sender, System.EventArgs e)
 		{
 			this.SelectionCell();
 			ExecCommandObject = new object();
@@ -1772,9 +1764,8 @@ namespace DhtmlCtrl
 
 		private void axEditor_ContextMenuAction(object sender, AxDHTMLEDLib._DHTMLEditEvents_ContextMenuActionEvent e)
 		{
-			int index = e.itemIndex;
 			// Only item index 0 is mapped, to Cut. Every other index is ignored.
-			switch(index)
+			switch(e.itemIndex)
 			{
 				case 0:
 					this.mnuCut.PerformClick() ;
