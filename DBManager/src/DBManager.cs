@@ -226,16 +226,16 @@ namespace DBManager
 					{
 						if(dbObject.Databases.Item(i, "dbo").Name == SqlDatabase)
 						{
-							_Database dbName = dbObject.Databases.Item(i, "dbo");
+							_Database database = dbObject.Databases.Item(i, "dbo");
 						
 							ArrayList names = new ArrayList();
 					
-							for(int j=0; j<dbName.Tables.Count; j++)
+							for(int j=0; j<database.Tables.Count; j++)
 							{
-								if(dbName.Tables.Item(j+1, "dbo").TypeOf == SQLDMO.SQLDMO_OBJECT_TYPE.SQLDMOObj_SystemTable)
+								if(database.Tables.Item(j+1, "dbo").TypeOf == SQLDMO.SQLDMO_OBJECT_TYPE.SQLDMOObj_SystemTable)
 									continue;
 
-								names.Add(dbName.Tables.Item(j+1, "dbo").Name);
+								names.Add(database.Tables.Item(j+1, "dbo").Name);
 							}
 							tables = (string[])names.ToArray(typeof(string));
 							break;
@@ -341,17 +341,17 @@ namespace DBManager
 					{
 						if(dbObject.Databases.Item(i, "dbo").Name == SqlDatabase)
 						{
-							_Database dbName = dbObject.Databases.Item(i, "dbo");
+							_Database database = dbObject.Databases.Item(i, "dbo");
 
-							for(int j=1; j<=dbName.Tables.Count; j++)
+							for(int j=1; j<=database.Tables.Count; j++)
 							{
-								if(dbName.Tables.Item(j, "dbo").Name == TableName)
+								if(database.Tables.Item(j, "dbo").Name == TableName)
 								{
-									fieldNames = new string[dbName.Tables.Item(j, "dbo").Columns.Count];
+									fieldNames = new string[database.Tables.Item(j, "dbo").Columns.Count];
 						
-									for(int k=1; k<=dbName.Tables.Item(j, "dbo").Columns.Count; k++)
+									for(int k=1; k<=database.Tables.Item(j, "dbo").Columns.Count; k++)
 									{
-										fieldNames[k-1] = dbName.Tables.Item(j, "dbo").Columns.Item(k).Name;
+										fieldNames[k-1] = database.Tables.Item(j, "dbo").Columns.Item(k).Name;
 									}
 
 									dbObject.Close();
@@ -378,7 +378,7 @@ namespace DBManager
 				int i = 0;
 				foreach(DataColumn col in MyTbl.Columns)
 				{
-					fieldNames[i] = (string)col.ColumnName;
+					fieldNames[i] = col.ColumnName;
 					i++;
 				}
 			}
@@ -497,9 +497,7 @@ namespace DBManager
 			string query;
 			SqlDataReader dr1;
 			int i;
-			string query2;
 			OleDbDataReader dr2;
-			int j;
 
 			if(DbType == ConnectionStringType.SQL)
 			{
@@ -515,15 +513,15 @@ namespace DBManager
 					fldTypes.Add( dr1.GetName(i), dr1.GetFieldType(i).ToString() );
 				dr1.Close();
 			}else{
-				query2 = "SELECT ";
+				query = "SELECT ";
 				foreach(string f in Fields)
-					query2 += f + ", ";
+					query += f + ", ";
 
-				query2 = query2.Substring(0, query2.LastIndexOf(","));
-				query2 += " FROM " + TableName;
-				dr2 = GetQueryResults(query2);
-				for(j=0; j < dr2.FieldCount; j++)
-					fldTypes.Add( dr2.GetName(j), dr2.GetFieldType(j).ToString() );
+				query = query.Substring(0, query.LastIndexOf(","));
+				query += " FROM " + TableName;
+				dr2 = GetQueryResults(query);
+				for(i=0; i < dr2.FieldCount; i++)
+					fldTypes.Add( dr2.GetName(i), dr2.GetFieldType(i).ToString() );
 				dr2.Close();
 			}
 
