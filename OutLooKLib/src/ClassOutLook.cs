@@ -19,15 +19,15 @@ namespace OutLooKLib
         /// Copies every contact of the default contacts folder to Temp as "address,first,last"
         /// lines. MailNo is added to, not reset, so the caller sets its start value.
         /// </summary>
-        public void ImportOutlook(string Temp, string passWor, ref long totalMail, ref long MailNo, ref string EmailAddress, ref int DomainNo)
+        public void ImportOutlook(string Temp, string password, ref long totalMail, ref long MailNo, ref string EmailAddress, ref int DomainNo)
         {
             Outlook.Application myApplication = new Outlook.Application();
             Outlook.NameSpace outlookNS = myApplication.GetNamespace("mapi");
             // Logs on through the profile named "Outlook" before any folder is opened.
-            outlookNS.Logon("Outlook", passWor, false, true);
+            outlookNS.Logon("Outlook", password, false, true);
 
-            Outlook.MAPIFolder inbox = outlookNS.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
-            Outlook.Items InboxItems = inbox.Items;
+            Outlook.MAPIFolder contactsFolder = outlookNS.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
+            Outlook.Items ContactItems = contactsFolder.Items;
             StreamWriter sw = new StreamWriter(Temp);
             Outlook.ContactItem ObjectItem;
 
@@ -35,11 +35,10 @@ namespace OutLooKLib
             {
                 ArrayList arraylst = new ArrayList();
 
-                ObjectItem = (Outlook.ContactItem)InboxItems.GetFirst();
-                totalMail = InboxItems.Count;
-                long k = 0;
+                ObjectItem = (Outlook.ContactItem)ContactItems.GetFirst();
+                totalMail = ContactItems.Count;
 
-                for (long i = k; i < InboxItems.Count; i++)
+                for (long i = 0; i < ContactItems.Count; i++)
                 {
                     string FirstName = ObjectItem.FirstName;
                     string LastName = ObjectItem.LastName;
@@ -61,15 +60,7 @@ namespace OutLooKLib
                         DomainNo = arraylst.Count;
                     }
 
-                    try
-                    {
-                        ObjectItem = (Outlook.ContactItem)InboxItems.GetNext();
-                    }
-                    catch (Exception ex)
-                    {
-                        string x = ex.Message;
-                        throw;
-                    }
+                    ObjectItem = (Outlook.ContactItem)ContactItems.GetNext();
                 } // FOR
 
                 sw.Close();
@@ -88,7 +79,7 @@ namespace OutLooKLib
                 outlookNS.Logoff();
                 myApplication = null;
                 outlookNS = null;
-                InboxItems = null;
+                ContactItems = null;
                 ObjectItem = null;
 
             }
@@ -97,14 +88,14 @@ namespace OutLooKLib
         /// <summary>
         /// Creates one contact per line of tempfile. TotalMails is added to, not reset.
         /// </summary>
-        public void ExportOutlook(string passWor, string tempfile, ref long TotalMails, ref string EmailAdress)
+        public void ExportOutlook(string password, string tempfile, ref long TotalMails, ref string EmailAdress)
         {
             Outlook.Application myApplication = new Outlook.Application();
             Outlook.NameSpace outlookNS = myApplication.GetNamespace("mapi");
-            outlookNS.Logon("Outlook", passWor, false, true);
+            outlookNS.Logon("Outlook", password, false, true);
 
-            Outlook.MAPIFolder inbox = outlookNS.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
-            Outlook.Items InboxItems = inbox.Items;
+            Outlook.MAPIFolder contactsFolder = outlookNS.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
+            Outlook.Items ContactItems = contactsFolder.Items;
 
             StreamReader sr = new StreamReader(tempfile);
             Outlook.ContactItem ObjectItem;
@@ -118,7 +109,7 @@ namespace OutLooKLib
                 {
                     // The contact is created before its line is read, so a failing line leaves it
                     // unsaved.
-                    ObjectItem = (Outlook.ContactItem)InboxItems.Add(System.Reflection.Missing.Value);
+                    ObjectItem = (Outlook.ContactItem)ContactItems.Add(System.Reflection.Missing.Value);
 
                     line = sr.ReadLine();
                     // Split on the first two commas only, so a last name holding a comma stays
@@ -141,9 +132,8 @@ namespace OutLooKLib
                 return;
             }
 
-            catch (Exception ex)
+            catch (Exception)
             {
-                string msg = ex.Message;
                 return;
             }
 
@@ -154,7 +144,7 @@ namespace OutLooKLib
 
                 myApplication = null;
                 outlookNS = null;
-                InboxItems = null;
+                ContactItems = null;
                 ObjectItem = null;
             }
         }
