@@ -365,15 +365,14 @@ namespace IPControl
 			return txt1.Text + "." + txt2.Text + "." + txt3.Text + "." + txt4.Text;
 		}
 
-		private void SetText(string Text)
+		private void SetText(string ip)
 		{
 			try
 			{
 				settingText = true;
-				string[] IPAddr = new string[4];
 				// Padding with three dots gives at least four parts, so missing parts leave their
 				// fields blank, e.g. "10.1" gives "10.1..". Parts past the fourth are ignored.
-				IPAddr = (Text + "...").Split(new Char[] {'.'});
+				string[] IPAddr = (ip + "...").Split(new Char[] {'.'});
 				// Each assignment runs that field's TextChanged handler, so set values are
 				// stripped of non-digits and capped at 255 too.
 				txt1.Text = IPAddr[0];
